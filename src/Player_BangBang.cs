@@ -1,0 +1,118 @@
+using UnityEngine;
+using Spine;
+using Spine.Unity;
+
+public class Player_BangBang : MonoBehaviour {
+	//添加组件
+	Rigidbody2D rig2d;
+
+	//添加按钮时间
+	private float _stateTime;
+
+	bool isjump = false;
+	bool is_Jump = false;
+	float is_Jumptimer = 0;
+	bool issky = false;
+	bool issky2 = false;
+
+	string name1;
+
+
+
+	SkeletonAnimation skeletonAnimation;
+	public float Factoer = 1;
+
+	// Use this for initialization
+	void Start () {
+		rig2d = GetComponent<Rigidbody2D>();
+		skeletonAnimation =GetComponent<SkeletonAnimation>();
+
+	}
+	void FixedUpdate(){
+		Spine.AnimationState state = skeletonAnimation.state; 
+		// Presses over UI elements do not charge or release a jump.
+		if(UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject() == false)
+		{
+			Debug.Log("不是UI");
+			// Only a Pipeblank landing sets issky, so input counts only while standing.
+			if(issky == true){
+				if(Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.Space)){
+					if((isjump == true && is_Jump == false)){
+						issky2 = true;
+						// Press time starts the charge.
+						_stateTime = Time.time;
+						skeletonAnimation.skeleton.SetToSetupPose();
+						state.ClearTracks();
+						state.SetAnimation(0,"xia",false);
+					}
+				}
+				if(Input.GetMouseButtonUp(0) || Input.GetKeyUp(KeyCode.Space)){
+					// issky2 ensures the release follows a press made while standing.
+					if((isjump == true && is_Jump == false && issky2 == true)){
+						float elapse = Time.time - _stateTime;
+						OnJump(elapse);
+
+						skeletonAnimation.skeleton.SetToSetupPose();
+						state.ClearTracks();
+						skeletonAnimation.AnimationState.Complete += new Spine.AnimationState.TrackEntryDelegate(compleneEvent);
+						state.SetAnimation(0,"shang",false);
+						state.AddAnimation (0, "budong",false, 0.1f);
+
+						GameObject.Find("Main Camera").GetComponent<ScreenInit_BangBang>().Cause_Jump_Music(true);
+						isjump = false;
+						is_Jump = true;
+						issky = false;
+						issky2 = false;
+					}
+				}
+				// This sits inside the issky check, so the one-second lockout counts only after
+				// landing.
+				if(is_Jump == true){
+					is_Jumptimer = is_Jumptimer +Time.deltaTime;
+					if(is_Jumptimer >= 1f ){
+						is_Jump = false;
+						is_Jumptimer = 0;
+					}
+				}
+			}
+
+		}
+	}
+	public void compleneEvent(TrackEntry trackEntry)
+	{
+		print("播放完毕！！！！");
+	}
+	void  OnJump(float elapse)
+	{
+		// Hold clamped to 0.2–1 s; a 0.5 s hold gives impulse (0.75, 2.025) times Factoer.
+		if (elapse >= 1f) 
+		{
+			elapse = 1f;
+		}
+		if (elapse <= 0.2f) 
+		{
+			elapse = 0.2f;
+		}
+		rig2d.AddForce(new Vector3(1.5f, 4.05f, 0)*elapse*Factoer, ForceMode2D.Impulse);
+		print( elapse);
+	}
+	void OnCollisionEnter2D (Collision2D other)
+	{
+		Spine.AnimationState state = skeletonAnimation.state; 
+		if(other.gameObject.tag == "Pipeblank"){
+			skeletonAnimation.skeleton.SetToSetupPose();
+			state.ClearTracks();
+			state.SetAnimation(0,"shang",false);
+			isjump = true;
+			issky = true;
+			// Landing sound only for a different platform than last time, never for 仙人掌1.
+			if (other.gameObject.name != name1 && other.gameObject.name != "仙人掌1") {
+				GameObject.Find ("Main Camera").GetComponent<ScreenInit_BangBang> ().Cause_Scoreadd_Music (true);
+			}
+			name1 = other.gameObject.name;
+		}
+		if(other.gameObject.tag == "Pipe"){
+			GameObject.Find("Main Camera").GetComponent<ScreenInit_BangBang>().Cause_Die(true); 
+		}
+	}
+}
