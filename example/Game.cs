@@ -22,13 +22,17 @@ public static class Game
     public static string Scene;
     static bool loaded;
 
+    static Game()
+    {
+        Engine.RegisterScene("Start", Build_Start);
+        Engine.RegisterScene("Game_BangBang", Build_Game);
+    }
+
     /// <summary>
     /// 加载场景，再走0.1秒，让新场景先开始
     /// </summary>
     public static void Load(string scene)
     {
-        Engine.RegisterScene("Start", Build_Start);
-        Engine.RegisterScene("Game_BangBang", Build_Game);
         SceneManager.LoadScene(scene);
         Frame();
     }
