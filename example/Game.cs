@@ -121,6 +121,7 @@ public static class Game
         if (shown.GetComponent<Text>() is Text text) Console.WriteLine("Text " + text.text);
         if (shown.GetComponent<Image>() is Image image)
             Console.WriteLine($"Image {image.sprite?.name} fill {image.fillAmount:0.###} color ({image.color.r:0.##}, {image.color.g:0.##}, {image.color.b:0.##}, {image.color.a:0.##})");
+        if (shown.GetComponent<AudioListener>() is AudioListener listener) Console.WriteLine("listener enabled " + listener.enabled);
         if (shown.GetComponent<Rigidbody2D>() is Rigidbody2D body) Console.WriteLine("velocity " + Show(body.velocity));
         if (shown.GetComponent<SkeletonAnimation>() is SkeletonAnimation skeleton) Console.WriteLine("animation " + skeleton.state.GetCurrent(0));
     }

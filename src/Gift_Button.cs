@@ -52,15 +52,15 @@ public class Gift_Button : MonoBehaviour
 
     }
     /// <summary>
-    /// Until this coroutine finishes, the today fields stay 0, so early clicks compare against 0
-    /// rather than the real date.
+    /// Until this coroutine finishes, the today fields stay 0, and the gift can't be claimed yet.
     /// </summary>
     IEnumerator GetTime()
     {
         WWW www = new WWW("http://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1");
         yield return www;
-        // An empty or blank reply falls back to the device clock.
-        if (www.text == string.Empty || www.text.Trim() == string.Empty)
+        // A reply with no number of milliseconds after its two-character prefix falls back to the
+        // device clock.
+        if (www.text.Trim().Length <= 2 || double.TryParse(www.text.Substring(2), out _) == false)
         {
             today_monthAndDay = DateTime.Now.Year + "_" + DateTime.Now.Month + "_" + DateTime.Now.Day;
             yesday_monthAndDay = signData_Year + "_" + signData_Month + "_" + signData_Day;
@@ -86,6 +86,11 @@ public class Gift_Button : MonoBehaviour
     }
     public void OnPointerClick_Get()
     {
+        //日期未取得前不能领取
+        if (today_Year == 0)
+        {
+            return;
+        }
         // Any differing field counts as a new day, so the gift can be taken once per calendar
         // date.
         if (today_Year != signData_Year || today_Month != signData_Month || today_Day != signData_Day)

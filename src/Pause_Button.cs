@@ -39,9 +39,12 @@ public class Pause_Button : MonoBehaviour
     }
     void Update()
     {
-        // Update still runs at timeScale 0, so this reapplies the Music setting to the listener
-        // every frame, paused or not.
-        Music();
+        // Update still runs at timeScale 0, so the Music setting is reapplied only while the pause
+        // page is hidden; the page keeps the listener off.
+        if (Pause_UI.activeSelf == false)
+        {
+            Music();
+        }
         //倒计时计时器
         if (Time.realtimeSinceStartup - timer >= 2.5f && istimer == true)
         {
@@ -65,6 +68,8 @@ public class Pause_Button : MonoBehaviour
         {
             Destroy(FindGameObjectsWithTag[i]);
         }
+        //停止未完成的倒计时
+        istimer = false;
         //暂停音乐
         GameObject.FindGameObjectWithTag("MainCamera").GetComponent<AudioListener>().enabled = false;
         //游戏暂停

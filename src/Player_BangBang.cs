@@ -28,10 +28,11 @@ public class Player_BangBang : MonoBehaviour {
 		skeletonAnimation =GetComponent<SkeletonAnimation>();
 
 	}
-	void FixedUpdate(){
+	// Input is read every frame, as a press or release lasts only the frame it happens in.
+	void Update(){
 		Spine.AnimationState state = skeletonAnimation.state; 
-		// Presses over UI elements do not charge or release a jump.
-		if(UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject() == false)
+		// Presses over UI elements, or while the game is stopped, do not charge or release a jump.
+		if(Time.timeScale != 0 && UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject() == false)
 		{
 			Debug.Log("不是UI");
 			// Only a Pipeblank landing sets issky, so input counts only while standing.
@@ -54,6 +55,7 @@ public class Player_BangBang : MonoBehaviour {
 
 						skeletonAnimation.skeleton.SetToSetupPose();
 						state.ClearTracks();
+						skeletonAnimation.AnimationState.Complete -= new Spine.AnimationState.TrackEntryDelegate(compleneEvent);
 						skeletonAnimation.AnimationState.Complete += new Spine.AnimationState.TrackEntryDelegate(compleneEvent);
 						state.SetAnimation(0,"shang",false);
 						state.AddAnimation (0, "budong",false, 0.1f);

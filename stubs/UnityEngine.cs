@@ -256,6 +256,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         internal static string sceneToLoad;
         static bool loading;
+        static float fixedTime;
 
         /// <summary>The scene's objects, inactive ones too.</summary>
         public static IReadOnlyList<GameObject> Objects => objects;
@@ -265,7 +266,7 @@ namespace UnityEngine
         public static void Press(KeyCode key) => down.Add(key);
         public static void Release(KeyCode key) => up.Add(key);
 
-        /// <summary>One frame of dt real seconds.</summary>
+        /// <summary>One frame of dt real seconds, with a physics step for each 0.02 s of game time in it.</summary>
         public static void Step(float dt)
         {
             Time.realtimeSinceStartup += dt;
@@ -276,7 +277,7 @@ namespace UnityEngine
                 behaviour.started = true;
                 Send(behaviour, "Start");
             }
-            if (Time.timeScale != 0) Each("FixedUpdate");
+            for (; fixedTime + 0.02f <= Time.time; fixedTime += 0.02f) Each("FixedUpdate");
             Each("Update");
             foreach (var (behaviour, routine) in coroutines.ToList())
                 if (!objects.Contains(behaviour.gameObject) || Live(behaviour) && !routine.MoveNext())

@@ -127,6 +127,15 @@ public class GameTests
         Game.Wait(1);
         Hold(1.5f);
         Assert.Equal(4.05, Velocity.y, 0.001);
+
+        Game.Land("仙人掌1");
+        Game.Wait(1);
+        Engine.Press(KeyCode.Space);
+        Engine.Step(1 / 60f);
+        Game.Wait(0.5f);
+        Engine.Release(KeyCode.Space);
+        Engine.Step(1 / 60f);
+        Assert.Equal(4.05 * (0.5 + 1 / 60.0), Velocity.y, 0.001);
     }
 
     [Fact]
@@ -208,8 +217,12 @@ public class GameTests
         Assert.NotNull(GameObject.Find("Pause_UI"));
         Assert.Empty(GameObject.FindGameObjectsWithTag("Timer321"));
         Assert.Equal(0, Time.timeScale);
+        Game.Wait(2.5f);
+        Assert.Equal(0, Time.timeScale);
+        Assert.False(Get<AudioListener>("Main Camera").enabled);
 
         Game.Click("Canvas", "OnPointerClick_Go_on");
+        Assert.True(Get<AudioListener>("Main Camera").enabled);
         Assert.Null(GameObject.Find("Pause_UI"));
         Assert.NotNull(Clone("Timer321"));
         Game.Wait(2.4f);
