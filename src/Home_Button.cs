@@ -54,7 +54,7 @@ public class Home_Button : MonoBehaviour
         {
             smollbadge.sprite = Images_smollbadge[0];
             Text_home.text = PlayerPrefs.GetInt("Starnumber").ToString() + "/" + Honour_number[0] + " ";
-            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / (float)Honour_number[0];
+            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / Honour_number[0];
         }
         // Each tier runs from the previous threshold up to one below its own, so reaching a
         // threshold exactly moves to the next badge.
@@ -62,25 +62,25 @@ public class Home_Button : MonoBehaviour
         {
             smollbadge.sprite = Images_smollbadge[1];
             Text_home.text = PlayerPrefs.GetInt("Starnumber").ToString() + "/" + Honour_number[1] + " ";
-            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / (float)Honour_number[1];
+            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / Honour_number[1];
         }
         if (PlayerPrefs.GetInt("Starnumber") > (Honour_number[1] - 1) && PlayerPrefs.GetInt("Starnumber") <= (Honour_number[2] - 1))
         {
             smollbadge.sprite = Images_smollbadge[2];
             Text_home.text = PlayerPrefs.GetInt("Starnumber").ToString() + "/" + Honour_number[2] + " ";
-            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / (float)Honour_number[2];
+            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / Honour_number[2];
         }
         if (PlayerPrefs.GetInt("Starnumber") > (Honour_number[2] - 1) && PlayerPrefs.GetInt("Starnumber") <= (Honour_number[3] - 1))
         {
             smollbadge.sprite = Images_smollbadge[3];
             Text_home.text = PlayerPrefs.GetInt("Starnumber").ToString() + "/" + Honour_number[3] + " ";
-            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / (float)Honour_number[3];
+            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / Honour_number[3];
         }
         if (PlayerPrefs.GetInt("Starnumber") > (Honour_number[3] - 1) && PlayerPrefs.GetInt("Starnumber") <= (Honour_number[4] - 1))
         {
             smollbadge.sprite = Images_smollbadge[4];
             Text_home.text = PlayerPrefs.GetInt("Starnumber").ToString() + "/" + Honour_number[4] + " ";
-            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / (float)Honour_number[4];
+            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / Honour_number[4];
         }
         // The last tier reaches up to 999999 and divides by Honour_number[5]; fillAmount is
         // clamped to 1 by Unity. A negative count or one above 999999 matches no branch and leaves
@@ -89,7 +89,7 @@ public class Home_Button : MonoBehaviour
         {
             smollbadge.sprite = Images_smollbadge[5];
             Text_home.text = PlayerPrefs.GetInt("Starnumber").ToString() + "/" + Honour_number[5] + " ";
-            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / (float)Honour_number[5];
+            Image_home.fillAmount = (float)PlayerPrefs.GetInt("Starnumber") / Honour_number[5];
         }
     }
     /// <summary>
