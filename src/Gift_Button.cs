@@ -72,9 +72,7 @@ public class Gift_Button : MonoBehaviour
         else
         {
             string s = www.text.Substring(2);
-            DateTime dt = DateTime.MinValue;
-            dt = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddMilliseconds(Convert.ToDouble(s));
-            s = dt.ToString();
+            DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddMilliseconds(Convert.ToDouble(s));
             today_monthAndDay = dt.Year + "_" + dt.Month + "_" + dt.Day;
             yesday_monthAndDay = signData_Year + "_" + signData_Month + "_" + signData_Day;
             today = dt;
