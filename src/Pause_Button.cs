@@ -61,12 +61,12 @@ public class Pause_Button : MonoBehaviour
         //UI显示
         Pause_UI.SetActive(true);
         //当UI显示时 删除主相机子物体中未完成的321动画
-        var FindGameObjectsWithTag = GameObject.FindGameObjectsWithTag("Timer321");
+        var Anim321s = GameObject.FindGameObjectsWithTag("Timer321");
         // Removes any countdown animation still playing, so pausing mid-countdown does not leave
         // it on screen.
-        for (int i = 0; i < FindGameObjectsWithTag.Length; i++)
+        for (int i = 0; i < Anim321s.Length; i++)
         {
-            Destroy(FindGameObjectsWithTag[i]);
+            Destroy(Anim321s[i]);
         }
         //停止未完成的倒计时
         istimer = false;
@@ -88,9 +88,9 @@ public class Pause_Button : MonoBehaviour
         //保存当前时间
         timer = Time.realtimeSinceStartup;
         //在主相机位置生成321倒计时动画
-        GameObject MainCameras = GameObject.FindGameObjectWithTag("MainCamera");
+        GameObject MainCamera = GameObject.FindGameObjectWithTag("MainCamera");
         // Spawned 5 units up and 10 along world z from the camera, not along its facing.
-        Instantiate(Anim321, MainCameras.transform.position + new Vector3(0, 5, 10), Quaternion.identity);
+        Instantiate(Anim321, MainCamera.transform.position + new Vector3(0, 5, 10), Quaternion.identity);
         //恢复背景音乐
         if (PlayerPrefs.GetInt("Music") == 1)
         {
