@@ -55,8 +55,8 @@ public class Player_BangBang : MonoBehaviour {
 
 						skeletonAnimation.skeleton.SetToSetupPose();
 						state.ClearTracks();
-						skeletonAnimation.AnimationState.Complete -= new Spine.AnimationState.TrackEntryDelegate(compleneEvent);
-						skeletonAnimation.AnimationState.Complete += new Spine.AnimationState.TrackEntryDelegate(compleneEvent);
+						skeletonAnimation.AnimationState.Complete -= completeEvent;
+						skeletonAnimation.AnimationState.Complete += completeEvent;
 						state.SetAnimation(0,"shang",false);
 						state.AddAnimation (0, "budong",false, 0.1f);
 
@@ -80,7 +80,7 @@ public class Player_BangBang : MonoBehaviour {
 
 		}
 	}
-	public void compleneEvent(TrackEntry trackEntry)
+	public void completeEvent(TrackEntry trackEntry)
 	{
 		print("播放完毕！！！！");
 	}
