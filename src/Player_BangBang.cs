@@ -9,13 +9,13 @@ public class Player_BangBang : MonoBehaviour {
 	//添加按钮时间
 	private float _stateTime;
 
-	bool isjump = false;
+	bool can_Jump = false;
 	bool is_Jump = false;
 	float is_Jumptimer = 0;
-	bool issky = false;
-	bool issky2 = false;
+	bool is_Ground = false;
+	bool is_Charge = false;
 
-	string name1;
+	string last_Name;
 
 
 
@@ -35,11 +35,11 @@ public class Player_BangBang : MonoBehaviour {
 		if(Time.timeScale != 0 && UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject() == false)
 		{
 			Debug.Log("不是UI");
-			// Only a Pipeblank landing sets issky, so input counts only while standing.
-			if(issky == true){
+			// Only a Pipeblank landing sets is_Ground, so input counts only while standing.
+			if(is_Ground == true){
 				if(Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.Space)){
-					if((isjump == true && is_Jump == false)){
-						issky2 = true;
+					if((can_Jump == true && is_Jump == false)){
+						is_Charge = true;
 						// Press time starts the charge.
 						_stateTime = Time.time;
 						skeletonAnimation.skeleton.SetToSetupPose();
@@ -48,8 +48,8 @@ public class Player_BangBang : MonoBehaviour {
 					}
 				}
 				if(Input.GetMouseButtonUp(0) || Input.GetKeyUp(KeyCode.Space)){
-					// issky2 ensures the release follows a press made while standing.
-					if((isjump == true && is_Jump == false && issky2 == true)){
+					// is_Charge ensures the release follows a press made while standing.
+					if((can_Jump == true && is_Jump == false && is_Charge == true)){
 						float elapse = Time.time - _stateTime;
 						OnJump(elapse);
 
@@ -61,13 +61,13 @@ public class Player_BangBang : MonoBehaviour {
 						state.AddAnimation (0, "budong",false, 0.1f);
 
 						GameObject.Find("Main Camera").GetComponent<ScreenInit_BangBang>().Cause_Jump_Music(true);
-						isjump = false;
+						can_Jump = false;
 						is_Jump = true;
-						issky = false;
-						issky2 = false;
+						is_Ground = false;
+						is_Charge = false;
 					}
 				}
-				// This sits inside the issky check, so the one-second lockout counts only after
+				// This sits inside the is_Ground check, so the one-second lockout counts only after
 				// landing.
 				if(is_Jump == true){
 					is_Jumptimer = is_Jumptimer +Time.deltaTime;
@@ -105,13 +105,13 @@ public class Player_BangBang : MonoBehaviour {
 			skeletonAnimation.skeleton.SetToSetupPose();
 			state.ClearTracks();
 			state.SetAnimation(0,"shang",false);
-			isjump = true;
-			issky = true;
+			can_Jump = true;
+			is_Ground = true;
 			// Landing sound only for a different platform than last time, never for 仙人掌1.
-			if (other.gameObject.name != name1 && other.gameObject.name != "仙人掌1") {
+			if (other.gameObject.name != last_Name && other.gameObject.name != "仙人掌1") {
 				GameObject.Find ("Main Camera").GetComponent<ScreenInit_BangBang> ().Cause_Scoreadd_Music (true);
 			}
-			name1 = other.gameObject.name;
+			last_Name = other.gameObject.name;
 		}
 		if(other.gameObject.tag == "Pipe"){
 			GameObject.Find("Main Camera").GetComponent<ScreenInit_BangBang>().Cause_Die(true); 
