@@ -60,7 +60,7 @@ public class Gift_Button : MonoBehaviour
         yield return www;
         // A reply with no number of milliseconds after its two-character prefix falls back to the
         // device clock.
-        if (www.text.Trim().Length <= 2 || double.TryParse(www.text.Substring(2), out _) == false)
+        if (www.text.Trim().Length <= 2 || double.TryParse(www.text.Substring(2), out double milliseconds) == false)
         {
             today_monthAndDay = DateTime.Now.Year + "_" + DateTime.Now.Month + "_" + DateTime.Now.Day;
             yesday_monthAndDay = signData_Year + "_" + signData_Month + "_" + signData_Day;
@@ -71,8 +71,7 @@ public class Gift_Button : MonoBehaviour
         }
         else
         {
-            string s = www.text.Substring(2);
-            DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddMilliseconds(Convert.ToDouble(s));
+            DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddMilliseconds(milliseconds);
             today_monthAndDay = dt.Year + "_" + dt.Month + "_" + dt.Day;
             yesday_monthAndDay = signData_Year + "_" + signData_Month + "_" + signData_Day;
             today = dt;
